@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Base for enemy movement. Update passes deltaTime to UpdateMovement.
+/// </summary>
+public class MovementPattern : MonoBehaviour 
+{
+    /// <summary>
+    /// Is true for one update, then resets to false.
+    /// </summary>
+    public bool isDirty;
+    public Action<GameObject> onMovementEnd = ((g) => { });
+
+    public Vector3 direction = Vector3.one;
+    public float speed = 50f;
+
+    public OnFinishMovement onFinish = OnFinishMovement.Stop;
+    public virtual void Start()
+    {
+        
+    }
+
+    public virtual bool HasFinishedMovement() {
+        return false;
+    }
+    /// <summary>
+    /// Delta time, for all your movement needs
+    /// </summary>
+    public virtual void UpdateMovement(float dt)
+    {
+        // The dirty flag is cleared here, so overrides must call base.UpdateMovement or it stays
+        // set.
+        if(isDirty)
+            isDirty = false;
+    }
+
+
+    void Update()
+    {
+
+        UpdateMovement(Time.deltaTime);
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class SineMovement : MovementPattern {
+    public float SineHeight = 4.0f, SinSpeed = 2.0f;
+    public float Phase;
+    public float Angle;
+    public float sinMoveSpeed = 0.0f;
+    public override void Start() {
+        // A sinMoveSpeed of 0 means the sideways speed follows speed.
+        if (sinMoveSpeed == 0) {
+            sinMoveSpeed = speed;
+        }
+    }
+    /// <summary>
+    /// The check uses transform.up, which UpdateMovement sets each frame. Movement ends only while
+    /// heading outward past these bounds.
+    /// </summary>
+    public override bool HasFinishedMovement() {
+        Vector3 vel = transform.up;
+        if (vel.x > 0 && transform.position.x > 45) {
+            return true;
+        }
+        if (vel.y > 0 && transform.position.y > 25) {
+            return true;
+        }
+        if (vel.y < 0 && transform.position.y < -2.5) {
+            return true;
+        }
+        if (vel.x < 0 && transform.position.x < -5) {
+            return true;
+        }
+        return false;
+    }
+
+    public override void UpdateMovement(float dt) {
+        // Time.time keeps the wave absolute, so Phase offsets enemies sharing a path.
+        float theta = (Time.time + Phase) * SinSpeed;
+
+        float sine = Mathf.Sin(theta) * SineHeight;
+        Vector3 v2 = Vector2.up;
+        v2.x = sine * sinMoveSpeed;
+        v2.y *= speed;
+        // Forward speed is on y and the sine sway is on x. This is rotated so Angle 90 keeps
+        // forward pointing up.
+        v2 = Quaternion.Euler(0, 0, Angle - 90) * v2;
+        transform.position += v2 * Time.deltaTime;
+
+        // The enemy faces its travel direction. 57.29578 converts radians to degrees.
+        transform.rotation = Quaternion.Euler(0,0,57.29578f*Mathf.Atan2(v2.y, v2.x) - 90);
+        base.UpdateMovement(dt);
+
+    }
+}
