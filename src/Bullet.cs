@@ -18,7 +18,7 @@ public class Bullet : MonoBehaviour
 		tElap += Time.deltaTime;
 		// Speed grows linearly, sSpeed + accel * seconds alive.
 		speed = sSpeed + accel*tElap;
-		transform.Translate(Vector3.up * speed * Time.deltaTime, Space.World);
+		transform.Translate(Vector3.up * speed * Time.deltaTime, Space.Self);
 		// Bullets are removed only after 5 s, and only outside x -10..50 and y -10..32.5.
 		if (tElap > 5f)
 		{

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Base for enemy movement. Update passes deltaTime to UpdateMovement.
 /// </summary>
-public class MovementPattern : MonoBehaviour 
+public partial class MovementPattern : MonoBehaviour 
 {
     /// <summary>
     /// Is true for one update, then resets to false.
@@ -16,14 +16,6 @@ public class MovementPattern : MonoBehaviour
     public float speed = 50f;
 
     public OnFinishMovement onFinish = OnFinishMovement.Stop;
-    public virtual void Start()
-    {
-        
-    }
-
-    public virtual bool HasFinishedMovement() {
-        return false;
-    }
     /// <summary>
     /// Delta time, for all your movement needs
     /// </summary>
@@ -34,11 +26,5 @@ public class MovementPattern : MonoBehaviour
         if(isDirty)
             isDirty = false;
     }
-
-
-    void Update()
-    {
-
-        UpdateMovement(Time.deltaTime);
-    }
 }
+

@@ -1,23 +1,13 @@
 using System;
 using UnityEngine;
 
-public enum OnFinishMovement
-{
-	Stop,
-	Loop,
-	PingPong,
-	Explode,
-	Die,
-}
-
 /// <summary>
 /// Update advances moveTime, calls UpdateMovement, then applies OnFinishMovement while finished.
 /// </summary>
-public abstract class MovementPattern : MonoBehaviour {
+public abstract partial class MovementPattern : MonoBehaviour {
 
 	public OnFinishMovement OnFinishMovement = OnFinishMovement.Die;
 	public float moveTime;
-	public float speed;
 
 	// Use this for initialization
 	public virtual void Start () {
@@ -65,10 +55,5 @@ public abstract class MovementPattern : MonoBehaviour {
 			default:
 				throw new ArgumentOutOfRangeException();
 		}
-	}
-
-	public virtual void UpdateMovement(float dt)
-	{
-		
 	}
 }

@@ -17,7 +17,7 @@ public class SickEnemy : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D coll) {
         if (coll.gameObject.GetComponent<Bullet>() != null) {
             Bullet b = coll.gameObject.GetComponent<Bullet>();
-            if (b.team == Bullet.Team.Player) {
+            if (b.team == Bullet.BulletTeam.Player) {
                 GetComponent<HealthComponent>().TakeDamage(b.damage);
                 if (b.name != "Laser") {
                     Destroy(b.gameObject);

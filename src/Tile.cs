@@ -21,7 +21,11 @@ public class Tile : MonoBehaviour {
 
     }
     public void Make () {
-       
+        // The tile stands at its grid cell and draws gfx in its layer's order.
+        transform.position = new Vector3(x, y, 0);
+        var sr = GetComponent<SpriteRenderer>();
+        sr.sprite = gfx;
+        sr.sortingOrder = (int)layer;
     }
 }
 

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+[System.Serializable]
+public class EnemyPattern
+{
+	public List<SpawnData> Spawns;
+}
