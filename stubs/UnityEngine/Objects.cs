@@ -44,6 +44,11 @@ namespace UnityEngine
 			return copy;
 		}
 
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+		}
+
 		/// <summary>
 		/// Takes the object out of the scene at the end of the frame.
 		/// </summary>
