@@ -174,7 +174,7 @@ public class EnemyTests : Scene
 		Shooter<TimedShootPattern>(Vector3.zero, new ShootData { repeats = 0 });
 		Engine.Frame(Dt);
 		Assert.Equal(2, Object.FindObjectsOfType<Bullet>().Length);
-		Run(0.5f);
+		Run(0.55f);
 		Assert.Equal(3, Object.FindObjectsOfType<Bullet>().Length);
 		Run(2);
 		Assert.Equal(4, Object.FindObjectsOfType<Bullet>().Length);

@@ -81,7 +81,9 @@ public class GameTests : Scene
 		Assert.Equal(100, globals.Score);
 		Assert.Equal(1, MrDirectorMan.MrMan.paused);
 		Assert.Single(Object.FindObjectsOfType<ShockWave>());
-		Run(5.1f);
+		Run(4.9f);
+		Assert.False(player.gameObject.activeSelf);
+		Run(0.2f);
 		Assert.True(player.gameObject.activeSelf);
 		Assert.True(health.isInv);
 		Assert.Equal(1, health.HealthPercent);
