@@ -27,4 +27,3 @@ public partial class MovementPattern : MonoBehaviour
             isDirty = false;
     }
 }
-
