@@ -38,6 +38,7 @@ public class BestBulletEver : MonoBehaviour
 	private float lastDistGain;
 	private float lastBackDist;
 	private float lastFrontDist;
+	private float lastBaseAngle;
 
 	void Update()
 	{
@@ -55,7 +56,7 @@ public class BestBulletEver : MonoBehaviour
 	void UpdateMesh()
 	{
 		// The mesh is rebuilt only when an input has changed since the last rebuild.
-		if (lastScale != scale || lastFrontAngle != frontAngle || lastBackAngle != backAngle || lastDistGain != distGain || lastBackDist != backDist || lastFrontDist != frontDist)
+		if (lastScale != scale || lastFrontAngle != frontAngle || lastBackAngle != backAngle || lastDistGain != distGain || lastBackDist != backDist || lastFrontDist != frontDist || lastBaseAngle != baseAngle)
 		{
 			// Angles are in degrees here; segments must be at least 2, since 1 divides by zero.
 			float step = (frontAngle*Mathf.PI/180)/(segments - 1);
@@ -94,6 +95,7 @@ public class BestBulletEver : MonoBehaviour
 			lastDistGain = distGain;
 			lastBackDist = backDist;
 			lastFrontDist = frontDist;
+			lastBaseAngle = baseAngle;
 		}
 	}
 

@@ -14,9 +14,9 @@ public class SpawnPatternStr
 	{
 		// Sorted so the cursor can stop at the first spawn not yet due.
 		pattern.Spawns.Sort((a, b) => a.spawnTime.CompareTo(b.spawnTime));
+		timeSoFar += Time.deltaTime;
 		while (currentSpawn < pattern.Spawns.Count)
 		{
-			timeSoFar += Time.deltaTime;
 			// The loop yields only when the next spawn is not due, so all due spawns start in the
 			// same frame.
 			if (timeSoFar > pattern.Spawns[currentSpawn].spawnTime)
@@ -27,6 +27,7 @@ public class SpawnPatternStr
 			else
 			{
 				yield return null;
+				timeSoFar += Time.deltaTime;
 			}
 		}
 	}
