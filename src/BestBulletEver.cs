@@ -45,7 +45,7 @@ public class BestBulletEver : MonoBehaviour
 		UpdateMesh();
 		// distGain decays at fireDecRate per second and stays within 0..maxDistGain; at rate 2, a
 		// gain of 0.5 reaches 0 in 0.25 s.
-		distGain = Mathf.Clamp(distGain -= Time.deltaTime*fireDecRate, 0f, maxDistGain);
+		distGain = Mathf.Clamp(distGain - Time.deltaTime*fireDecRate, 0f, maxDistGain);
 		if (health != null)
 		{
 			scale = health.HealthPercent;

@@ -27,14 +27,14 @@ public class Globals : MonoBehaviour
 		LivesText.text = "Lives: " + Lives;
 	}
 
-	internal void RespawnObject(HealthComponent healthComponent, float p)
+	internal void RespawnObject(HealthComponent healthComponent, float delay)
 	{
-		StartCoroutine(DoRespawnObject(healthComponent, p));
+		StartCoroutine(DoRespawnObject(healthComponent, delay));
 	}
 
-	IEnumerator DoRespawnObject(HealthComponent healthComponent, float p)
+	IEnumerator DoRespawnObject(HealthComponent healthComponent, float delay)
 	{
-		yield return new WaitForSeconds(p);
+		yield return new WaitForSeconds(delay);
 		healthComponent.gameObject.SetActive(true);
 		// The invulnerability coroutine runs on Globals, not on the respawned object.
 		StartCoroutine(healthComponent.Respawned());

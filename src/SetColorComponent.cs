@@ -29,14 +29,14 @@ public class SetColorComponent : MonoBehaviour
 		{
 			timesofar += Time.deltaTime;
 			// Hue cycles through 0..1 every 1/rainbowSpeed seconds.
-			float p = (timesofar*rainbowSpeed)%1f;
+			float hue = (timesofar*rainbowSpeed)%1f;
 			var extraV = 1f;
 			// H2S needs a HealthComponent; at 50% health, saturation is 0.5 and value is 0.65.
 			if (H2S)
 			{
 				extraV = h.HealthPercent;
 			}
-			color = HSVToRGB(p, extraV, extraV*0.7f + 0.3f);
+			color = HSVToRGB(hue, extraV, extraV*0.7f + 0.3f);
 			renderer.material.SetColor("_Color", color);
 			if (h != null)
 			{

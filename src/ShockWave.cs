@@ -20,8 +20,7 @@ public class ShockWave : MonoBehaviour
 		timesofar += Time.deltaTime;
 		// The radius grows at speed + accel * t per second; with the defaults it reaches 58 after
 		// about 6.3 s.
-		var s = (speed + accel*timesofar)*Time.deltaTime;
-		size += s;
+		size += (speed + accel*timesofar)*Time.deltaTime;
 		// Writes the base fields, because GenerateCircleMesh overwrites outsize and innersize
 		// every frame.
 		circle.outsize_ = size;
@@ -35,11 +34,11 @@ public class ShockWave : MonoBehaviour
 		}
 	}
 
-	void OnCollisionEnter2D(Collision2D col)
+	void OnCollisionEnter2D(Collision2D coll)
 	{
-		if (col.gameObject.GetComponent<HealthComponent>())
+		if (coll.gameObject.GetComponent<HealthComponent>())
 		{
-			var h = col.gameObject.GetComponent<HealthComponent>();
+			var h = coll.gameObject.GetComponent<HealthComponent>();
 			// Explode ignores remaining health but still spares invulnerable objects.
 			h.Explode();
 		}

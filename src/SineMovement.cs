@@ -37,16 +37,16 @@ public class SineMovement : MovementPattern {
         float theta = (Time.time + Phase) * SinSpeed;
 
         float sine = Mathf.Sin(theta) * SineHeight;
-        Vector3 v2 = Vector2.up;
-        v2.x = sine * sinMoveSpeed;
-        v2.y *= speed;
+        Vector3 velocity = Vector2.up;
+        velocity.x = sine * sinMoveSpeed;
+        velocity.y *= speed;
         // Forward speed is on y and the sine sway is on x. This is rotated so Angle 90 keeps
         // forward pointing up.
-        v2 = Quaternion.Euler(0, 0, Angle - 90) * v2;
-        transform.position += v2 * Time.deltaTime;
+        velocity = Quaternion.Euler(0, 0, Angle - 90) * velocity;
+        transform.position += velocity * Time.deltaTime;
 
-        // The enemy faces its travel direction. 57.29578 converts radians to degrees.
-        transform.rotation = Quaternion.Euler(0,0,57.29578f*Mathf.Atan2(v2.y, v2.x) - 90);
+        // The enemy faces its travel direction.
+        transform.rotation = Quaternion.Euler(0,0,Mathf.Rad2Deg*Mathf.Atan2(velocity.y, velocity.x) - 90);
         base.UpdateMovement(dt);
 
     }
